@@ -90,7 +90,7 @@ public class GooglePlayServiceManager : MonoBehaviour
         }
 
         else
-        Social.ReportProgress("ACHIEVEMENT_FIRST_START_ID", 100.0f, (bool success) =>
+        Social.ReportProgress(GPGSIds.achievement_first_start, 100.0f, (bool success) =>
         {
             if(!isAuthenticated)
             { Login(); }
@@ -117,7 +117,7 @@ public class GooglePlayServiceManager : MonoBehaviour
     /// </summary>
     public void CompleteFever()
     {
-        Social.ReportProgress("ACHIEVEMENT_FEVER_ID", 100.0f, (bool success) =>
+        Social.ReportProgress(GPGSIds.achievement_fever, 100.0f, (bool success) =>
         {
             if (success)
             {

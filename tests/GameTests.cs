@@ -92,6 +92,10 @@ public class GameTests
         Example.Run("wait 0.02");
         Assert.Equal(x - 0.075f, pipe.position.x, 4);
         Assert.Equal(1, PlayerPrefs.GetInt("Fever"));
+        var output = new StringWriter();
+        Console.SetOut(output);
+        Example.Run("achievements");
+        Assert.Contains(GPGSIds.achievement_fever + ": 100%", output.ToString());
 
         Fly(() => Example.bird.Quit.activeSelf, 2);
         Assert.Equal("10", Score);
@@ -134,7 +138,7 @@ public class GameTests
         var output = new StringWriter();
         Console.SetOut(output);
         Example.Run("achievements");
-        Assert.Contains("ACHIEVEMENT_FIRST_START_ID: 100%", output.ToString());
+        Assert.Contains(GPGSIds.achievement_first_start + ": 100%", output.ToString());
 
         PlayGamesPlatform.Instance.SignOut();
         PlayGamesPlatform.refuseSignIn = true;
