@@ -134,7 +134,7 @@ public static class Example
 
     // Runs frames, each followed by physics' part: a pipe that has just passed the bird sends it a trigger,
     // from the gap when the bird is within 1 of the pipe's height, else from the top or bottom.
-    public static void Frames(int count)
+    static void Frames(int count)
     {
         for (int f = 0; f < count; f++)
         {
