@@ -15,7 +15,7 @@ public class Jumping99 : MonoBehaviour
     public GameObject BirdDying;
     public GameObject Quit;
     public GameObject adButton;
-    int i = 0, j = 0, BestScore, CurrentScore;
+    int Points = 0, NextPipe = 0, BestScore, CurrentScore;
     /// <summary>
     /// Static, so it survives the scene reload in Restart and can be set from Life and
     /// UnityAdsManager.
@@ -116,11 +116,11 @@ public class Jumping99 : MonoBehaviour
         if (Time.time > NextTime) //파이프 3개 주기로 생성
         {
             NextTime = Time.time + 2;
-            pipe[j] = Instantiate(Pipe, new Vector3(4f, Random.Range(-1f, 3.2f), 0), Quaternion.identity);
-            j++;
+            pipe[NextPipe] = Instantiate(Pipe, new Vector3(4f, Random.Range(-1f, 3.2f), 0), Quaternion.identity);
+            NextPipe++;
 
-            if (j == 3) //파이프 배열
-                j = 0;
+            if (NextPipe == 3) //파이프 배열
+                NextPipe = 0;
         }
         if (pipe[0]) //파이프 이동
         {
@@ -196,8 +196,8 @@ public class Jumping99 : MonoBehaviour
         if (coll.gameObject.name == "Pipe(Clone)")
         {
 
-            // The score lives in i and Score.text; CurrentScore is parsed back from the text.
-            Score.text = (++i).ToString(); //파이프와 충돌했다면 스코어+
+            // The score lives in Points and Score.text; CurrentScore is parsed back from the text.
+            Score.text = (++Points).ToString(); //파이프와 충돌했다면 스코어+
             BirdSound_2.Play();
             CurrentScore = int.Parse(Score.text); //현재 점수 불러오기
 
@@ -274,6 +274,6 @@ public class Jumping99 : MonoBehaviour
         Fever = false;
         if (Stop == false)
         FeverBonus.Play();
-        Score.text = (i += 6).ToString();
+        Score.text = (Points += 6).ToString();
     }
 }
